@@ -1,0 +1,555 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class PlayArea : MonoBehaviour {
+
+	
+	public List<Transform> path;
+	public Transform[] levelGroup;
+	public Transform[] freeGroup;
+	
+	public Transform[] levelPoint;
+	private int currentObj;
+	private int j;
+	public Button booster;
+	
+	GameObject car;
+	DriveMe DM;
+	public Canvas mainCanvas;
+	public Canvas pauseAlert;
+	public Canvas LevelFail;
+	public Canvas timesUpCanvas;
+	public Canvas lowFuleCanvas;
+	public Canvas timeLevelCompleteCanvas;
+
+	GameObject SO;
+	BGSound BGS;
+
+
+	public RawImage FR;
+	public int GB;
+
+	public Text timeText;
+
+	float min;
+	float sec;
+	float timeTemp;
+	bool oneTimeCall;
+	int tempMode;
+
+	public Image fuleImage;
+	public Image FullfuleImage;
+	public Texture oneStar;
+	public Texture twoStar;
+	public Texture threeStar;
+	public RawImage starImage;
+	public GameObject joyStick;
+
+	public Vector3[] CarPositionFree;
+	public Vector3[] CarPositionTime;
+
+	public Animation PauseAnimation;
+	public Animation levelFailAnimation;
+	public Animation timeUpAnimation;
+	public Animation levelCpmpleteAnimtion;
+	
+	// Use this for initialization
+	void Start () {
+
+
+		Time.timeScale=1;
+
+		GameObject go=GameObject.Find("ForSound");
+		GameObject cam=GameObject.Find ("Main Camera");
+		if(cam && go)
+		{
+			go.transform.position=new Vector3(cam.transform.position.x,cam.transform.position.y,cam.transform.position.z);
+			go.transform.parent=cam.transform;
+		}
+
+		
+		oneTimeCall=true;
+		
+		StartCoroutine ("findGameObject");
+		
+		pauseAlert.enabled=false;
+		LevelFail.enabled=false;
+		timesUpCanvas.enabled=false;
+		timeLevelCompleteCanvas.enabled=false;
+
+		tempMode=PlayerPrefs.GetInt("GameMode");
+
+		GB=1;
+
+		SO=GameObject.Find("ForSound");
+		if(SO)
+		{
+			BGS=SO.GetComponent<BGSound>();
+			if(BGS)
+			{
+				BGS.SironSoundPlay();
+			}
+
+		}
+
+
+		if(tempMode==1)
+		{
+			activeFreeModeObject();
+
+		}
+		else
+		{
+			activeLevelObject();
+		}
+
+		GameObject ga=GameObject.Find("ForAdd");
+		if(ga)
+		{
+			GoogleMobileAdsDemoScript Gm=ga.GetComponent<GoogleMobileAdsDemoScript>();
+			if(Gm)
+			{
+				Gm.HideBannerAds();
+			}
+		}
+
+	}
+
+	IEnumerator addComponenet()
+	{
+		yield return new WaitForSeconds(2);
+
+		Camera.main.gameObject.AddComponent(typeof(AudioListener));
+	}
+
+
+	public void CoinCount()
+	{
+		int tempCoinCount=PlayerPrefs.GetInt("MainCoin");
+		tempCoinCount=tempCoinCount+100;
+		PlayerPrefs.SetInt("MainCoin",tempCoinCount);
+	}
+
+	public void activeFreeModeObject()
+	{
+		foreach (Transform tr in freeGroup) {
+			
+			tr.gameObject.SetActive (true);
+		}
+		
+		timeTemp=0;
+		
+		StartCoroutine("DecreseFule");
+	}
+
+	IEnumerator DecreseFule()
+	{
+		yield return new WaitForSeconds(0);
+		
+		while(true)
+		{
+			yield return new WaitForSeconds(1);
+			fuleImage.fillAmount=fuleImage.fillAmount-.0033f;
+			if(fuleImage.fillAmount<=0)
+			{
+				mainCanvas.enabled=false;
+				lowFuleCanvas.enabled=true;
+				StartCoroutine("addDisplay");
+				StopCoroutine("DecreseFule");
+			}
+		}
+		
+	}
+
+	
+
+	public void activeLevelObject()
+	{
+		FullfuleImage.enabled=false;
+		fuleImage.enabled=false;
+
+		int temp=UnityEngine.Random.Range(0,5);
+
+		if(temp==5)
+			temp=4;
+
+
+		GameObject go=GameObject.FindGameObjectWithTag ("Player");
+		if(go)
+		{
+			go.transform.position=CarPositionTime[0];
+		}
+
+		if(temp==0)
+		{
+
+			timeTemp=300.0f;
+		}
+		else if(temp==1)
+		{
+
+			timeTemp=320.0f;
+		}
+		else if(temp==2)
+		{
+
+			timeTemp=350.0f;
+		}
+		else if(temp==3)
+		{
+
+			timeTemp=400.0f;
+		}
+		else if(temp==4)
+		{
+			timeTemp=450.0f;
+		}
+
+		
+		levelGroup [temp].gameObject.SetActive (true);
+		
+
+		Transform[] gets=levelGroup[temp].GetComponentsInChildren<Transform>();
+	path=new List<Transform>();
+
+		foreach (Transform pt in gets)
+		{ 
+				if(pt.name == "CheckPoint")
+				{
+					path.Add(pt);
+				}
+		}
+		levelPoint=new Transform[path.Count];
+
+		for(int i=0;i<gets.Length;i++)	
+		{
+			if(gets[i].name=="CheckPoint")
+			{
+				levelPoint[j]=gets[i];
+				j++;
+			}
+		}
+
+		foreach (Transform pr in levelPoint )
+		{
+			pr.transform.gameObject.SetActive(false);
+		}
+
+		levelPoint[0].gameObject.SetActive(true);
+	}
+
+	public void EnableDisable()
+	{
+		levelPoint[currentObj].transform.gameObject.SetActive(false);
+
+		currentObj++;
+
+		
+		if(currentObj<levelPoint.Length)
+		{
+			levelPoint[currentObj].transform.gameObject.SetActive(true);
+		}
+		else
+		{
+			mainCanvas.enabled=false;
+
+			timeLevelCompleteCanvas.enabled=true;
+			levelCpmpleteAnimtion.Play ("LevelComplete");
+
+
+			if(timeTemp<=5.0f)
+			{
+				starImage.texture=threeStar;
+			}
+			else if(timeTemp>=5.0f && timeTemp<=10.0f)
+			{
+				starImage.texture=twoStar;
+			}
+			else if(timeTemp>=15.0f)
+			{
+				starImage.texture=threeStar;
+			}
+			
+
+			starImage.texture=twoStar;
+
+			GameObject go=GameObject.FindGameObjectWithTag("Player");
+			if(go)
+			{
+				RCCCarControllerV2 rcc=go.GetComponent<RCCCarControllerV2>();
+				if(rcc)
+				{
+					rcc.isSteerControl=false;
+				}
+			}
+
+			StartCoroutine("addDisplay");
+		}
+		
+	}
+	IEnumerator addDisplay()
+	{
+		yield return new WaitForSeconds(1.5f);
+		
+		GameObject go1=GameObject.Find("ForAdd");
+		if(go1)
+		{
+			GoogleMobileAdsDemoScript Script1=go1.GetComponent<GoogleMobileAdsDemoScript>();
+			if(Script1)
+			{
+				Script1.showI();
+			}
+		}
+
+	}
+	IEnumerator callGameOver()
+	{
+		mainCanvas.enabled=false;
+		
+		GameObject goCar=GameObject.FindGameObjectWithTag("Player");
+		if(goCar)
+		{
+			RCCCarControllerV2 RccV2=goCar.GetComponent<RCCCarControllerV2>();
+			if(RccV2)
+			{
+				RccV2.isSteerControl=false;
+			}
+		}
+
+		yield return new WaitForSeconds(2);
+		
+		
+		LevelFail.enabled=true;
+
+		levelFailAnimation.Play ("levelFailCanvas");
+	}
+
+	IEnumerator findGameObject()
+	{
+		yield return new WaitForSeconds(.5f);
+		car=GameObject.FindWithTag("Player");
+		if(car)
+		{
+			DM=car.GetComponent<DriveMe>();
+		}
+	}
+
+	public void FlyingClick()
+	{
+		if(DM)
+		{
+			DM.PlaneTakeClick();
+		}
+	}
+	public void BoosterClick()
+	{
+
+		if(DM)
+		{
+			DM.BusterStart();
+		}
+		
+		
+	}
+
+	public void pauseClick()
+	{
+		if(BGS)
+		{
+			BGS.SironSoundStop();
+		}
+		
+		GameObject go=GameObject.Find("ForAdd");
+		if(go)
+		{
+			GoogleMobileAdsDemoScript Script=go.GetComponent<GoogleMobileAdsDemoScript>();
+			Script.showCB();
+		}
+
+		BTSound();
+		mainCanvas.enabled=false;
+
+		GameObject goCar=GameObject.FindGameObjectWithTag("Player");
+		if(goCar)
+		{
+			RCCCarControllerV2 RccV2=goCar.GetComponent<RCCCarControllerV2>();
+			if(RccV2)
+			{
+				RccV2.isSteerControl=false;
+			}
+		}
+
+
+		pauseAlert.enabled=true;
+		PauseAnimation.Play("PauseMenu");
+
+		StartCoroutine("animPlayPause");
+	}
+
+	IEnumerator animPlayPause()
+	{
+
+		yield return new WaitForSeconds(0.8f);
+
+		Time.timeScale=0;
+		StopCoroutine("animPlayPause");
+	}
+
+	
+	public void restartClick()
+	{
+		BTSound();
+
+
+		GameObject go=GameObject.Find("ForSound");
+		if(go)
+		{
+			go.transform.parent=null;
+		}
+
+		Application.LoadLevel("Loading");
+		
+	}
+	
+	public void resumeClick()
+	{
+
+		Time.timeScale=1;
+
+		BTSound();
+
+		if(BGS)
+		{
+			BGS.SironSoundPlay();
+		}
+
+		PauseAnimation.Play("PauseMenuBack");
+
+		StartCoroutine("animStopPause");
+		
+	}
+
+	IEnumerator animStopPause()
+	{
+		
+		yield return new WaitForSeconds(0.8f);
+
+		mainCanvas.enabled=true;
+		pauseAlert.enabled=false;
+
+		GameObject goCar=GameObject.FindGameObjectWithTag("Player");
+		if(goCar)
+		{
+			RCCCarControllerV2 RccV2=goCar.GetComponent<RCCCarControllerV2>();
+			DriveMe DM=goCar.GetComponent<DriveMe>();
+			if(RccV2 && !DM.IsFlyCar)
+			{
+				RccV2.isSteerControl=true;
+			}
+		}
+		StopCoroutine("animStopPause");
+	}
+
+	public void homeClick()
+	{
+		BTSound();
+
+		if(BGS)
+		{
+			BGS.SironSoundStop();
+		}
+
+			
+		GameObject go=GameObject.Find("ForAdd");
+		if(go)
+		{
+			GoogleMobileAdsDemoScript Script=go.GetComponent<GoogleMobileAdsDemoScript>();
+			Script.showI();
+		}
+		Application.LoadLevel("Splash");
+	}
+	public void moreClick()
+	{
+		BTSound();
+		GameObject go=GameObject.Find("ForAdd");
+		if(go)
+		{
+			GoogleMobileAdsDemoScript Script=go.GetComponent<GoogleMobileAdsDemoScript>();
+			Script.moreGame();
+		}
+	}
+	public void rateClick()
+	{
+		BTSound();
+		GameObject go=GameObject.Find("ForAdd");
+		if(go)
+		{
+			GoogleMobileAdsDemoScript Script=go.GetComponent<GoogleMobileAdsDemoScript>();
+			Script.rateUs();
+		}
+	}
+	public void BTSound()
+	{
+		GameObject go=GameObject.Find("ForSound");
+		if(go)
+		{
+			BGSound BGS=go.GetComponent<BGSound>();
+			if(BGS)
+				BGS.BTEffect();
+		}
+	}
+	void Update () {
+		
+		if(tempMode==1)	////// free Mode
+		{
+			
+			timeTemp=timeTemp+Time.deltaTime;
+			min=(int)(timeTemp/60);
+			sec=(int)(timeTemp%60);
+			timeText.text=string.Format("{0:00} : {1:00}",min, sec);
+		}
+		else
+		{
+			if(oneTimeCall)
+			{
+				timeTemp=timeTemp-Time.deltaTime;
+				
+				min=(int)(timeTemp/60);
+				sec=(int)(timeTemp%60);
+				timeText.text=string.Format("{0:00} : {1:00}",min, sec);
+				
+				if(timeTemp<=0)
+				{
+					oneTimeCall=false;
+					
+					timeUpAlert();
+				}
+			}
+		}
+	}
+	
+	
+	
+	private void timeUpAlert()
+	{
+		GameObject go=GameObject.FindGameObjectWithTag("Player");
+		if(go)
+		{
+			RCCCarControllerV2 RccV2=go.GetComponent<RCCCarControllerV2>();
+			if(RccV2)
+			{
+				RccV2.isSteerControl=false;
+			}
+		}
+		
+		StartCoroutine("addDisplay");
+		
+		mainCanvas.enabled=false;
+		timesUpCanvas.enabled=true;
+		timeUpAnimation.Play("timeUpCanvas");
+	}
+
+}
