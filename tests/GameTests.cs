@@ -13,6 +13,7 @@ public class GameTests
 	}
 	static bool Steering=>Game.car.GetComponent<RCCCarControllerV2>().isSteerControl;
 	static bool[] CheckPoints(PlayArea play)=>Array.ConvertAll(play.levelPoint,p=>p.gameObject.activeSelf);
+	static int Limit(PlayArea play)=>new[]{300,320,350,400,450}[Array.IndexOf(play.levelGroup,Assert.Single(play.levelGroup,g=>g.gameObject.activeSelf))];
 
 	[Fact]
 	public void ModeSelectStoresModeAndLoadsScenes()
@@ -46,7 +47,7 @@ public class GameTests
 	public void TimeModeCountsDownFromTheLevelLimitToTimesUp()
 	{
 		var play=Play("timeModeClick");
-		int limit=new[]{300,320,350,400,450}[Array.IndexOf(play.levelGroup,Assert.Single(play.levelGroup,g=>g.gameObject.activeSelf))];
+		int limit=Limit(play);
 		Assert.Equal($"{(limit-1)/60:00} : {(limit-1)%60:00}",play.timeText.text);
 		Assert.Equal(play.CarPositionTime[0],Game.car.transform.position);
 		Assert.Equal(new[]{true,false,false},CheckPoints(play));
@@ -67,12 +68,15 @@ public class GameTests
 		Assert.Equal(new[]{false,true,false},CheckPoints(play));
 		Game.Do("EnableDisable");
 		Assert.False(play.timeLevelCompleteCanvas.enabled);
+		Game.Do($"wait {Limit(play)-4}");
 		Game.Do("EnableDisable");
 		Assert.True(play.timeLevelCompleteCanvas.enabled);
 		Assert.False(play.mainCanvas.enabled);
 		Assert.True(play.levelCpmpleteAnimtion.IsPlaying("LevelComplete"));
-		Assert.Same(play.twoStar,play.starImage.texture);
+		Assert.Same(play.oneStar,play.starImage.texture);
 		Assert.False(Steering);
+		Game.Do("wait 5");
+		Assert.False(play.timesUpCanvas.enabled);
 	}
 
 	[Fact]

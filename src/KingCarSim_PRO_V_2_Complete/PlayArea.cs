@@ -258,23 +258,21 @@ public class PlayArea : MonoBehaviour {
 
 			timeLevelCompleteCanvas.enabled=true;
 			levelCpmpleteAnimtion.Play ("LevelComplete");
-
+			oneTimeCall=false;
 
 			if(timeTemp<=5.0f)
 			{
-				starImage.texture=threeStar;
+				starImage.texture=oneStar;
 			}
 			else if(timeTemp>=5.0f && timeTemp<=10.0f)
 			{
 				starImage.texture=twoStar;
 			}
-			else if(timeTemp>=15.0f)
+			else if(timeTemp>10.0f)
 			{
 				starImage.texture=threeStar;
 			}
 			
-
-			starImage.texture=twoStar;
 
 			GameObject go=GameObject.FindGameObjectWithTag("Player");
 			if(go)
