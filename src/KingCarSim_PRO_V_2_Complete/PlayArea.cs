@@ -36,9 +36,9 @@ public class PlayArea : MonoBehaviour {
 
 	float min;
 	float sec;
-	float timeTemp;
-	bool oneTimeCall;
-	int tempMode;
+	float timer;
+	bool countingDown;
+	int gameMode;
 
 	public Image fuleImage;
 	public Image FullfuleImage;
@@ -71,7 +71,7 @@ public class PlayArea : MonoBehaviour {
 		}
 
 		
-		oneTimeCall=true;
+		countingDown=true;
 		
 		StartCoroutine ("findGameObject");
 		
@@ -80,7 +80,7 @@ public class PlayArea : MonoBehaviour {
 		timesUpCanvas.enabled=false;
 		timeLevelCompleteCanvas.enabled=false;
 
-		tempMode=PlayerPrefs.GetInt("GameMode");
+		gameMode=PlayerPrefs.GetInt("GameMode");
 
 		GB=1;
 
@@ -96,7 +96,7 @@ public class PlayArea : MonoBehaviour {
 		}
 
 
-		if(tempMode==1)
+		if(gameMode==1)
 		{
 			activeFreeModeObject();
 
@@ -140,7 +140,7 @@ public class PlayArea : MonoBehaviour {
 			tr.gameObject.SetActive (true);
 		}
 		
-		timeTemp=0;
+		timer=0;
 		
 		StartCoroutine("DecreseFule");
 	}
@@ -171,10 +171,10 @@ public class PlayArea : MonoBehaviour {
 		FullfuleImage.enabled=false;
 		fuleImage.enabled=false;
 
-		int temp=UnityEngine.Random.Range(0,5);
+		int level=UnityEngine.Random.Range(0,5);
 
-		if(temp==5)
-			temp=4;
+		if(level==5)
+			level=4;
 
 
 		GameObject go=GameObject.FindGameObjectWithTag ("Player");
@@ -183,39 +183,39 @@ public class PlayArea : MonoBehaviour {
 			go.transform.position=CarPositionTime[0];
 		}
 
-		if(temp==0)
+		if(level==0)
 		{
 
-			timeTemp=300.0f;
+			timer=300.0f;
 		}
-		else if(temp==1)
+		else if(level==1)
 		{
 
-			timeTemp=320.0f;
+			timer=320.0f;
 		}
-		else if(temp==2)
+		else if(level==2)
 		{
 
-			timeTemp=350.0f;
+			timer=350.0f;
 		}
-		else if(temp==3)
+		else if(level==3)
 		{
 
-			timeTemp=400.0f;
+			timer=400.0f;
 		}
-		else if(temp==4)
+		else if(level==4)
 		{
-			timeTemp=450.0f;
+			timer=450.0f;
 		}
 
 		
-		levelGroup [temp].gameObject.SetActive (true);
+		levelGroup [level].gameObject.SetActive (true);
 		
 
-		Transform[] gets=levelGroup[temp].GetComponentsInChildren<Transform>();
+		Transform[] children=levelGroup[level].GetComponentsInChildren<Transform>();
 	path=new List<Transform>();
 
-		foreach (Transform pt in gets)
+		foreach (Transform pt in children)
 		{ 
 				if(pt.name == "CheckPoint")
 				{
@@ -224,11 +224,11 @@ public class PlayArea : MonoBehaviour {
 		}
 		levelPoint=new Transform[path.Count];
 
-		for(int i=0;i<gets.Length;i++)	
+		for(int i=0;i<children.Length;i++)	
 		{
-			if(gets[i].name=="CheckPoint")
+			if(children[i].name=="CheckPoint")
 			{
-				levelPoint[j]=gets[i];
+				levelPoint[j]=children[i];
 				j++;
 			}
 		}
@@ -258,17 +258,17 @@ public class PlayArea : MonoBehaviour {
 
 			timeLevelCompleteCanvas.enabled=true;
 			levelCpmpleteAnimtion.Play ("LevelComplete");
-			oneTimeCall=false;
+			countingDown=false;
 
-			if(timeTemp<=5.0f)
+			if(timer<=5.0f)
 			{
 				starImage.texture=oneStar;
 			}
-			else if(timeTemp>=5.0f && timeTemp<=10.0f)
+			else if(timer>=5.0f && timer<=10.0f)
 			{
 				starImage.texture=twoStar;
 			}
-			else if(timeTemp>10.0f)
+			else if(timer>10.0f)
 			{
 				starImage.texture=threeStar;
 			}
@@ -501,27 +501,27 @@ public class PlayArea : MonoBehaviour {
 	}
 	void Update () {
 		
-		if(tempMode==1)	////// free Mode
+		if(gameMode==1)	////// free Mode
 		{
 			
-			timeTemp=timeTemp+Time.deltaTime;
-			min=(int)(timeTemp/60);
-			sec=(int)(timeTemp%60);
+			timer=timer+Time.deltaTime;
+			min=(int)(timer/60);
+			sec=(int)(timer%60);
 			timeText.text=string.Format("{0:00} : {1:00}",min, sec);
 		}
 		else
 		{
-			if(oneTimeCall)
+			if(countingDown)
 			{
-				timeTemp=timeTemp-Time.deltaTime;
+				timer=timer-Time.deltaTime;
 				
-				min=(int)(timeTemp/60);
-				sec=(int)(timeTemp%60);
+				min=(int)(timer/60);
+				sec=(int)(timer%60);
 				timeText.text=string.Format("{0:00} : {1:00}",min, sec);
 				
-				if(timeTemp<=0)
+				if(timer<=0)
 				{
-					oneTimeCall=false;
+					countingDown=false;
 					
 					timeUpAlert();
 				}
