@@ -66,7 +66,7 @@ public class PlayArea : MonoBehaviour {
 		GameObject cam=GameObject.Find ("Main Camera");
 		if(cam && go)
 		{
-			go.transform.position=new Vector3(cam.transform.position.x,cam.transform.position.y,cam.transform.position.z);
+			go.transform.position=cam.transform.position;
 			go.transform.parent=cam.transform;
 		}
 
@@ -235,7 +235,7 @@ public class PlayArea : MonoBehaviour {
 
 		foreach (Transform pr in levelPoint )
 		{
-			pr.transform.gameObject.SetActive(false);
+			pr.gameObject.SetActive(false);
 		}
 
 		levelPoint[0].gameObject.SetActive(true);
@@ -243,14 +243,14 @@ public class PlayArea : MonoBehaviour {
 
 	public void EnableDisable()
 	{
-		levelPoint[currentObj].transform.gameObject.SetActive(false);
+		levelPoint[currentObj].gameObject.SetActive(false);
 
 		currentObj++;
 
 		
 		if(currentObj<levelPoint.Length)
 		{
-			levelPoint[currentObj].transform.gameObject.SetActive(true);
+			levelPoint[currentObj].gameObject.SetActive(true);
 		}
 		else
 		{
