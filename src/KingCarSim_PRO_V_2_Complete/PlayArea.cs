@@ -128,9 +128,7 @@ public class PlayArea : MonoBehaviour {
 
 	public void CoinCount()
 	{
-		int tempCoinCount=PlayerPrefs.GetInt("MainCoin");
-		tempCoinCount=tempCoinCount+100;
-		PlayerPrefs.SetInt("MainCoin",tempCoinCount);
+		PlayerPrefs.SetInt("MainCoin",PlayerPrefs.GetInt("MainCoin")+100);
 	}
 
 	public void activeFreeModeObject()
